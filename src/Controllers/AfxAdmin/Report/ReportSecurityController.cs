@@ -1,0 +1,101 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Linq;
+using System.Web.Mvc;
+using Lannera.Afx.Admin.Web.Models.AfxAdmin.Report;
+using Lannera.Afx.Mvc;
+using Lannera.Afx.Report;
+
+namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Report
+{
+  /// <summary>
+  /// This instance represents the server-side business logic that models the service that ReportSecurity communicates with.
+  /// </summary>
+  /// <remarks>
+  /// Since this class inherits from Lannera.Afx.Mvc.Controller, this class does not need to directly inherit from System.Web.Mvc.Controller
+  /// </remarks>
+  public class ReportSecurityController : Controller<ReportDatabase>
+  {
+    /// <summary>
+    /// Each controller instance creates its own ReportDatabase, which the base class exposes as
+    /// Database.
+    /// </summary>
+    public ReportSecurityController()
+      : base(new ReportDatabase())
+    {
+    }
+
+    [SuppressMessage("StyleCop.CSharp.NamingRules", "SA1305:FieldNamesMustNotUseHungarianNotation", Justification = "Reviewed. Suppression is OK here.")]
+    public ActionResult List() // this function MUST return a View
+    {
+      var rmlm = new SecurityListModel();
+      rmlm.Securities = Database.GetSecurities();
+      // The list page needs the roles and report definitions as well as the existing securities,
+      // so all three are loaded together.
+      rmlm.Roles = Database.GetReportRoles();
+      rmlm.ReportDefinitions = Database.GetReportDefinitions();
+
+      return View("~/Views/AfxAdmin/Report/ReportSecurity/List.cshtml", rmlm);
+    }
+
+    /// <summary>
+    /// AJAX-POST web service that returns a list of report securities.
+    /// </summary>
+    [HttpPost]
+    public JsonResult GetList()
+    {
+      var results = Database.GetSecurities();
+      return Json(results);
+    }
+
+    /// <summary>
+    /// AJAX-POST web service that returns a report security.
+    /// </summary>
+    /// <param name="id">The primary key of the report security you would like to retieve.</param>
+    [HttpPost]
+    public JsonResult Get(long id)
+    {
+      // For NewID the client gets an empty security whose definition and role IDs both hold NewID
+      // narrowed to short.
+      var record = id == Database.NewID ? new ReportSecurity()
+      {
+          ReportDefinitionID = (int)(short)Database.NewID, RoleID = (short)Database.NewID
+      } : Database.GetSecurity(id);
+
+      // Roles are attached for the requested id in both branches, including a new record.
+      record.Roles = Database.GetRoleByDefinition(id);
+
+      return Json(record);
+    }
+
+    /// <summary>
+    /// AJAX-POST web service that saves a report security.
+    /// </summary>
+    /// <param name="value">The object type to update.</param>
+    [HttpPost] // Only allow HTTP POST.
+    public JsonResult Save(ReportSecurity value)
+    {
+      var success = true;
+      string message = null;
+      try
+      {
+        // The current user's ID is passed with the security so the save is tied to who made it.
+        Database.SaveSecurity(value, Profile.UserID);
+      }
+      catch (System.Exception ex)
+      {
+        success = false;
+        // A duplicate-key failure gets a readable message; other errors keep their own message.
+        message = (ex.Message.Contains("Cannot insert duplicate key")) ? "The Security you are trying to save already exists" : ex.Message;
+      }
+
+      return Json(new { Success = success, Message = message });
+    }
+
+    [HttpPost] // Only allow HTTP POST.
+    public JsonResult Delete(ReportSecurity value)
+    {
+      // Delete shares the save path, so it returns the same success flag and message shape.
+      return Save(value);
+    }
+  }
+}

@@ -1,0 +1,11 @@
+namespace Lannera.Afx.Admin.Web.Models.AfxAdmin.Crm
+{
+    using System.Collections.Generic;
+
+    using Lannera.Afx.Crm;
+
+    public class MessageTemplateListModel
+    {
+        public IEnumerable<MessageTemplate> MessageTemplates { get; set; }
+    }
+}

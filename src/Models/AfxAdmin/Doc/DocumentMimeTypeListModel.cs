@@ -1,0 +1,11 @@
+namespace Lannera.Afx.Admin.Web.Models.AfxAdmin.Doc
+{
+    using System.Collections.Generic;
+
+    using Lannera.Afx.Doc;
+
+    public class DocumentMimeTypeListModel
+    {
+        public IEnumerable<DocumentMimeType> DocumentMimeTypes { get; set; }
+    }
+}

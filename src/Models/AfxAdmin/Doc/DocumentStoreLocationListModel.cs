@@ -1,0 +1,15 @@
+namespace Lannera.Afx.Admin.Web.Models.AfxAdmin.Doc
+{
+    using System.Collections.Generic;
+
+    using Lannera.Afx.Doc;
+
+    public class DocumentStoreLocationListModel
+    {
+        public IEnumerable<DocumentStoreLocation> DocumentStoreLocations { get; set; }
+
+        public IEnumerable<DocumentStoreType> DocumentStoreTypes { get; set; }
+
+        public IEnumerable<DocAuthType> DocAuthTypes { get; set; }
+    }
+}

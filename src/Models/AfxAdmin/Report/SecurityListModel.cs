@@ -1,0 +1,16 @@
+namespace Lannera.Afx.Admin.Web.Models.AfxAdmin.Report
+{
+    using System.Collections.Generic;
+
+    using Lannera.Afx.Report;
+
+    public class SecurityListModel
+    {
+        public IEnumerable<ReportSecurity> Securities { get; set; }
+
+        public IEnumerable<ReportRole> Roles { get; set; }
+        
+        public IEnumerable<ReportDefinition> ReportDefinitions { get; set; }
+
+    }
+}
