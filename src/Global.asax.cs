@@ -1,7 +1,7 @@
 namespace Lannera.Afx.Admin.Web
 {
-    using System.Web.Mvc;
-    using System.Web.Routing;
+    using global::System.Web.Mvc;
+    using global::System.Web.Routing;
 
     using Lannera.Afx.Admin.Web.FrameworkExtensions;
 

@@ -1,7 +1,7 @@
 namespace Lannera.Afx.Admin.Web.FrameworkExtensions
 {
-   using System;
-   using System.Web.Mvc;
+   using global::System;
+   using global::System.Web.Mvc;
 
    /// <summary>
    /// Provides decimal Model Binding

@@ -1,7 +1,7 @@
 namespace Lannera.Afx.Admin.Web.Controllers.Home
 {
-    using System.Web.Mvc;
-    using System.Web.UI;
+    using global::System.Web.Mvc;
+    using global::System.Web.UI;
 
     using Lannera.Afx.Security;
 

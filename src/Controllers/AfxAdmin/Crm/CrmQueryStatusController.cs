@@ -1,6 +1,6 @@
 namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Crm
 {
-   using System.Web.Mvc;
+   using global::System.Web.Mvc;
    using Lannera.Afx.Admin.Web.Models.AfxAdmin.Crm;
    using Lannera.Afx.Crm;
 

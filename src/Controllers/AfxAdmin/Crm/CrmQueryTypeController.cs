@@ -1,8 +1,8 @@
 namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Crm
 {
-    using System;
-    using System.Linq;
-    using System.Web.Mvc;
+    using global::System;
+    using global::System.Linq;
+    using global::System.Web.Mvc;
 
     using Lannera.Afx.Admin.Web.Models.AfxAdmin.Crm;
     using Lannera.Afx.ComponentModel;

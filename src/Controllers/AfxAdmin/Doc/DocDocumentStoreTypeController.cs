@@ -83,7 +83,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
         // below.
         Database.Save();
       }
-      catch (System.Exception ex)
+      catch (global::System.Exception ex)
       {
         success = false;
         // A duplicate-key failure gets a readable message; any other error passes its own message

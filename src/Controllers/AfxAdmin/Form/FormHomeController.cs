@@ -1,6 +1,6 @@
 namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Form
 {
-    using System.Web.Mvc;
+    using global::System.Web.Mvc;
 
     using Lannera.Afx.Form;
     using Lannera.Afx.Mvc;

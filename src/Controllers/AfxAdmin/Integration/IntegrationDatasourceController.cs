@@ -48,7 +48,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Integration
                 // up on the error page.
                 sXML = Database.GetData(dataSourceName, queryString.Replace(",", "&").Replace(":", "=")).ToString();
             }
-            catch (System.Exception oException)
+            catch (global::System.Exception oException)
             {
                 // Every exception field is HTML-encoded before it goes into the page. The inner
                 // exception slots stay empty when there is no inner exception.

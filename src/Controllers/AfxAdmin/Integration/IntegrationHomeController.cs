@@ -1,6 +1,6 @@
 namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Integration
 {
-   using System.Web.Mvc;
+   using global::System.Web.Mvc;
    using Lannera.Afx.Integration;
 
    public class IntegrationHomeController : Mvc.Controller<IntegrationDatabase>

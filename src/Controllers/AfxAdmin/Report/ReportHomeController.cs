@@ -1,6 +1,6 @@
 namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Report
 {
-    using System.Web.Mvc;
+    using global::System.Web.Mvc;
 
     using Lannera.Afx.Mvc;
     using Lannera.Afx.Report;

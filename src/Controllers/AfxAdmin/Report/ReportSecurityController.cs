@@ -81,7 +81,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Report
         // The current user's ID is passed with the security so the save is tied to who made it.
         Database.SaveSecurity(value, Profile.UserID);
       }
-      catch (System.Exception ex)
+      catch (global::System.Exception ex)
       {
         success = false;
         // A duplicate-key failure gets a readable message; other errors keep their own message.

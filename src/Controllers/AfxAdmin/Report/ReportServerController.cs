@@ -1,7 +1,7 @@
 namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Report
 {
-   using System;
-   using System.Web.Mvc;
+   using global::System;
+   using global::System.Web.Mvc;
    using Lannera.Afx.Admin.Web.Models.AfxAdmin.Report;
    using Lannera.Afx.Integration;
    using Lannera.Afx.Report;

@@ -1,7 +1,7 @@
 namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Security
 {
-   using System;
-   using System.Web.Mvc;
+   using global::System;
+   using global::System.Web.Mvc;
    using Lannera.Afx.Admin.Web.Models.AfxAdmin.Security;
    using Lannera.Afx.Security;
 

@@ -84,7 +84,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Security
         // here is caught below like any other.
         Database.Save();
       }
-      catch (System.Exception ex)
+      catch (global::System.Exception ex)
       {
         success = false;
         // A duplicate-key failure gets a readable message; any other error passes its own message

@@ -1,6 +1,6 @@
 namespace Lannera.Afx.Admin.Web.Models.AfxAdmin.Crm
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     using Lannera.Afx.Crm;
     using Lannera.Afx.Security;

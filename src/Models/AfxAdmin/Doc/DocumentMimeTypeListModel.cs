@@ -1,6 +1,6 @@
 namespace Lannera.Afx.Admin.Web.Models.AfxAdmin.Doc
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     using Lannera.Afx.Doc;
 
