@@ -1,6 +1,7 @@
 namespace Lannera.Afx.Security
 {
-   using System;
+   using System.Configuration;
+   using System.Net.Configuration;
    using System.Net.Mail;
    using System.Security.Principal;
    using System.Web;
@@ -57,8 +58,8 @@ namespace Lannera.Afx.Security
       /// <summary>On the right answer the domain sets a new password, which is mailed to the user's Email.</summary>
       public static bool ResetPassword(string userName, string question, string answer)
       {
-         var email = new UserDatabase().GetUserByNTAccount(userName);
-         if (email == null || string.IsNullOrEmpty(email.Email) || question != GetResetQuestion(userName))
+         var user = new UserDatabase().GetUserByNTAccount(userName);
+         if (user == null || string.IsNullOrEmpty(user.Email) || question != GetResetQuestion(userName))
          {
             return false;
          }
@@ -73,9 +74,11 @@ namespace Lannera.Afx.Security
             return false;
          }
 
-         using (var client = new SmtpClient())
+         // Mono's SmtpClient does not read the mail settings by itself.
+         var smtp = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+         using (var client = new SmtpClient(smtp.Network.Host ?? "localhost") { DeliveryMethod = smtp.DeliveryMethod, PickupDirectoryLocation = smtp.SpecifiedPickupDirectory.PickupDirectoryLocation })
          {
-            client.Send(new MailMessage { To = { email.Email }, Subject = "Your new password", Body = "Your password has been reset. Your new password is: " + password });
+            client.Send(new MailMessage(smtp.From, user.Email, "Your new password", "Your password has been reset. Your new password is: " + password));
          }
 
          return true;

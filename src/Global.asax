@@ -1,0 +1,1 @@
+<%@ Application Inherits="Lannera.Afx.Admin.Web.MvcApplication" Language="C#" %>
