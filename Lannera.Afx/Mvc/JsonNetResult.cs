@@ -35,9 +35,11 @@ namespace Lannera.Afx.Mvc
 
       public static string Serialize(object data, JsonSerializerOptions options)
       {
+         var iso = options.HasFlag(JsonSerializerOptions.IsoCulture);
          var settings = new JsonSerializerSettings
          {
-            DateFormatHandling = options.HasFlag(JsonSerializerOptions.IsoCulture) ? DateFormatHandling.IsoDateFormat : DateFormatHandling.MicrosoftDateFormat,
+            DateFormatHandling = iso ? DateFormatHandling.IsoDateFormat : DateFormatHandling.MicrosoftDateFormat,
+            DateTimeZoneHandling = iso ? DateTimeZoneHandling.RoundtripKind : DateTimeZoneHandling.Utc,
             ReferenceLoopHandling = options.HasFlag(JsonSerializerOptions.AllowGetWithCircularReference) ? ReferenceLoopHandling.Ignore : ReferenceLoopHandling.Error
          };
          if (options.HasFlag(JsonSerializerOptions.ExcludeAllReferenceEntities))
