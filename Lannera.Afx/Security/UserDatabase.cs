@@ -62,10 +62,10 @@ namespace Lannera.Afx.Security
          return user;
       }
 
-      /// <summary>Gets the active user whose NTAccount is this name, or null.</summary>
+      /// <summary>Gets the user whose NTAccount is this name, or null.</summary>
       public User GetUserByNTAccount(string ntAccount)
       {
-         return this.List<User>("lower(ntaccount) = lower(@ntAccount) AND userstatusid = @active", new { ntAccount, active = (short)UserStatusEnum.Active }).FirstOrDefault();
+         return this.List<User>("lower(ntaccount) = lower(@ntAccount)", new { ntAccount }).FirstOrDefault();
       }
 
       /// <summary>Stamps, inserts or updates a role, and replaces its securables.</summary>
