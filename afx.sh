@@ -34,7 +34,12 @@ start)
   up || { tail logs/*.log; exit 1; }
   echo "Listening on http://127.0.0.1:8080/ (logs in logs/). Sign in as admin, password admin." ;;
 stop)
-  [ ! -f logs/nginx.pid ] || nginx -p "$PWD/" -c nginx.conf -s quit || true
-  [ ! -f logs/fastcgi.pid ] || { kill "$(cat logs/fastcgi.pid)" 2>/dev/null || true; rm logs/fastcgi.pid; } ;;
+  for name in nginx fastcgi; do # and wait until each has ended, so that a new start finds its port free
+    [ -f logs/$name.pid ] || continue
+    pid=$(cat logs/$name.pid)
+    kill "$pid" 2>/dev/null || true
+    while kill -0 "$pid" 2>/dev/null; do sleep 0.2; done
+    rm -f logs/$name.pid
+  done ;;
 *) echo "usage: $0 install|test|start|stop" >&2; exit 2 ;;
 esac
