@@ -8,15 +8,29 @@ var afx = (function () {
 
     var msDate = /^\/Date\((-?\d+)\)\/$/;
 
-    // MVC writes dates as "/Date(ms)/", which its model binder cannot read back: they go as ISO text.
-    function isoDates(key, value) {
+    // MVC writes dates as "/Date(ms)/": the date that such a text stands for, or null.
+    function msDateOf(value) {
         var match = typeof value === 'string' && msDate.exec(value);
-        return match ? new Date(Number(match[1])).toISOString() : value;
+        return match ? new Date(Number(match[1])) : null;
+    }
+
+    // MVC's model binder cannot read "/Date(ms)/" back: dates go as ISO text.
+    function isoDates(key, value) {
+        var date = msDateOf(value);
+        return date ? date.toISOString() : value;
     }
 
     function dateText(value) {
-        var match = typeof value === 'string' && msDate.exec(value);
-        return match ? new Date(Number(match[1])).toISOString().slice(0, 16).replace('T', ' ') : value;
+        var date = msDateOf(value);
+        return date ? date.toISOString().slice(0, 16).replace('T', ' ') : value;
+    }
+
+    // Whether a select's option stands for the value; a multiple select's value is a list of
+    // records, matched on the member that its data-key names.
+    function holds(field, value, option) {
+        return [].concat(value === null || value === undefined ? [] : value).some(function (item) {
+            return String(field.multiple ? item[field.getAttribute('data-key')] : item) === option.value;
+        });
     }
 
     // Get actions HTML-encode some text; a field marked data-decode shows and sends it decoded.
@@ -76,11 +90,8 @@ var afx = (function () {
         function text(member, value) {
             var field = form.elements[member];
             if (field && field.tagName === 'SELECT') {
-                return [].filter.call(field.options, function (option) {
-                    return [].concat(value).some(function (item) {
-                        return String(field.multiple ? item[field.getAttribute('data-key')] : item) === option.value;
-                    });
-                }).map(function (option) { return option.text; }).join(', ');
+                return [].filter.call(field.options, function (option) { return holds(field, value, option); })
+                    .map(function (option) { return option.text; }).join(', ');
             }
             if (typeof value === 'boolean') {
                 return value ? 'Yes' : 'No';
@@ -113,9 +124,7 @@ var afx = (function () {
                 } else if (field.type === 'checkbox') {
                     field.checked = !!value;
                 } else if (field.multiple) {
-                    [].forEach.call(field.options, function (option) {
-                        option.selected = (value || []).some(function (item) { return String(item[field.getAttribute('data-key')]) === option.value; });
-                    });
+                    [].forEach.call(field.options, function (option) { option.selected = holds(field, value, option); });
                 } else {
                     field.value = value === null || value === undefined ? '' : field.hasAttribute('data-decode') ? decode(value) : dateText(value);
                     if (field.selectedIndex < 0) {
