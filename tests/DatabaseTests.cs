@@ -5,14 +5,10 @@ namespace Lannera.Afx.Admin.Tests
    using Lannera.Afx.Doc;
    using Lannera.Afx.Security;
    using Xunit;
+   using static Setup;
 
    public class DatabaseTests
    {
-      private static string NewName()
-      {
-         return "Test " + Guid.NewGuid();
-      }
-
       private static bool Listed(string name)
       {
          return new UserDatabase().GetApplications().Any(a => a.Name == name);

@@ -8,6 +8,7 @@ namespace Lannera.Afx.Admin.Tests
    using System.Web.Security;
    using Lannera.Afx.Admin.Web.Controllers.Home;
    using Xunit;
+   using static Setup;
 
    public class HomeControllerTests
    {
@@ -54,11 +55,6 @@ namespace Lannera.Afx.Admin.Tests
          var password = File.ReadAllText(mail.GetFiles().Single().FullName).Split(' ').Last().Trim();
          Assert.False((bool)Member(this.home.SignInUser("admin", "secret"), "Success"));
          Assert.True((bool)Member(this.home.SignInUser("admin", password), "Success"));
-      }
-
-      private static object Member(JsonResult result, string name)
-      {
-         return result.Data.GetType().GetProperty(name).GetValue(result.Data);
       }
    }
 }

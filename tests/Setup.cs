@@ -10,7 +10,10 @@ namespace Lannera.Afx.Admin.Tests
    using System;
    using System.IO;
    using System.Runtime.CompilerServices;
+   using System.Security.Principal;
    using System.Web;
+   using System.Web.Mvc;
+   using System.Web.Routing;
 
    internal static class Setup
    {
@@ -25,6 +28,27 @@ namespace Lannera.Afx.Admin.Tests
       internal static HttpContext Context(StringWriter output = null)
       {
          return HttpContext.Current = new HttpContext(new HttpRequest(string.Empty, "http://localhost/", string.Empty), new HttpResponse(output ?? new StringWriter()));
+      }
+
+      /// <summary>Gives a controller the request of the signed-in administrator, as the site does.</summary>
+      internal static T SignedIn<T>(T controller)
+         where T : ControllerBase
+      {
+         var context = Context();
+         context.User = new GenericPrincipal(new GenericIdentity("admin"), new string[0]);
+         controller.ControllerContext = new ControllerContext(new HttpContextWrapper(context), new RouteData(), controller);
+         return controller;
+      }
+
+      /// <summary>Reads a member of a JSON action's anonymous answer.</summary>
+      internal static object Member(JsonResult result, string name)
+      {
+         return result.Data.GetType().GetProperty(name).GetValue(result.Data);
+      }
+
+      internal static string NewName()
+      {
+         return "Test " + Guid.NewGuid();
       }
    }
 }

@@ -72,7 +72,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Security
                 // Duplicate keys are detected by matching the exception text; other errors return
                 // their raw message.
                 message = (ex.Message.Contains("Cannot insert duplicate key"))
-                    ? "The role you are trying to save already exists"
+                    ? "The application you are trying to save already exists"
                     : ex.Message;
             }
             return Json(new { Success = success, Message = message });

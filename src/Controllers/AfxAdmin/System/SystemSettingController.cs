@@ -57,8 +57,8 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.System
             string message = null;
             try
             {
-                // An empty name means insert; any other name updates the existing setting.
-                if (string.IsNullOrEmpty(value.SettingName))
+                // A name that no setting has yet means insert; any other name updates the existing setting.
+                if (Database.GetSetting(value.SettingName) == null)
                 {
                     Database.Insert(value);
                 }
