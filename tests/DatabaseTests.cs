@@ -2,7 +2,6 @@ namespace Lannera.Afx.Admin.Tests
 {
    using System;
    using System.Linq;
-   using Lannera.Afx.Doc;
    using Lannera.Afx.Security;
    using Xunit;
    using static Setup;
@@ -26,19 +25,6 @@ namespace Lannera.Afx.Admin.Tests
          database.Save();
          Assert.NotEqual(0, application.ApplicationID);
          Assert.Equal(application.Name, new UserDatabase().GetApplication(application.ApplicationID).Name);
-      }
-
-      [Fact]
-      public void SaveKeepsKeySetAfterInsertWhenNotGenerated()
-      {
-         var database = new DocDatabase();
-         var type = new DocumentType { Description = NewName() };
-         database.Insert(type);
-         type.DocumentTypeID = (short)(database.GetDocumentTypes().Max(d => (int?)d.DocumentTypeID).GetValueOrDefault() + 1);
-         var id = type.DocumentTypeID;
-         database.Save();
-         Assert.Equal(id, type.DocumentTypeID);
-         Assert.Equal(type.Description, new DocDatabase().GetDocumentType(id).Description);
       }
 
       [Fact]

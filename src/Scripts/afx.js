@@ -2,7 +2,8 @@
 // list page hands afx.list its controller's path: the page holds a table with id "list" (its head
 // cells name their record members in data-member, its rows carry their key in data-id), a New
 // button with id "new", and the Edit partial's form with id "edit", whose fields are named after
-// the record's members and which holds a Delete button with id "delete".
+// the record's members and which holds a Delete button with id "delete" (where the controller has
+// Delete) and a Test button with id "test" (where it has TestConnection).
 var afx = (function () {
     'use strict';
 
@@ -85,6 +86,7 @@ var afx = (function () {
     // Get answers a blank record (0 unless given); listData, a function giving GetList's data.
     function list(options) {
         var table = document.getElementById('list'), form = document.getElementById('edit'), record = null;
+        var remove = document.getElementById('delete'), test = document.getElementById('test');
         var newId = options.newId === undefined ? 0 : options.newId;
 
         function text(member, value) {
@@ -126,7 +128,9 @@ var afx = (function () {
                 } else if (field.multiple) {
                     [].forEach.call(field.options, function (option) { option.selected = holds(field, value, option); });
                 } else {
-                    field.value = value === null || value === undefined ? '' : field.hasAttribute('data-decode') ? decode(value) : dateText(value);
+                    // A hidden field keeps a date as the server takes it back.
+                    field.value = value === null || value === undefined ? '' : field.hasAttribute('data-decode') ? decode(value) :
+                        field.type === 'hidden' ? isoDates(null, value) : dateText(value);
                     if (field.selectedIndex < 0) {
                         field.selectedIndex = 0;
                     }
@@ -139,7 +143,9 @@ var afx = (function () {
                 record = value;
                 fill();
                 form.hidden = false;
-                document.getElementById('delete').hidden = String(id) === String(newId);
+                if (remove) {
+                    remove.hidden = String(id) === String(newId);
+                }
                 say('');
             });
         }
@@ -183,11 +189,19 @@ var afx = (function () {
             return false;
         };
         // Delete actions take the record, or (the user's) its key as id.
-        document.getElementById('delete').onclick = function () {
-            var value = collect();
-            value.id = record[options.key];
-            send('Delete', value, 'Deleted.');
-        };
+        if (remove) {
+            remove.onclick = function () {
+                var value = collect();
+                value.id = record[options.key];
+                send('Delete', value, 'Deleted.');
+            };
+        }
+        // Test posts the record as the form stands, and shows the answer whichever it is.
+        if (test) {
+            test.onclick = function () {
+                post(options.url + '/TestConnection', collect(), function (answer) { show(answer, answer.Message); });
+            };
+        }
         form.hidden = true;
         return { refresh: refresh, collect: collect };
     }

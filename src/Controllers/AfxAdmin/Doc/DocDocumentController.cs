@@ -115,7 +115,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
             }
             catch (Exception oException)
             {
-                errorMessage = (oException.Message.Contains("Cannot insert duplicate key")) ? "The mime type you are trying to save already exists" : oException.Message;
+                errorMessage = (oException.Message.Contains("Cannot insert duplicate key")) ? "The document you are trying to save already exists" : oException.Message;
                 return false;
 
             }

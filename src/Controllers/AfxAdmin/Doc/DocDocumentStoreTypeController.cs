@@ -88,7 +88,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
         success = false;
         // A duplicate-key failure gets a readable message; any other error passes its own message
         // through.
-        message = (ex.Message.Contains("Cannot insert duplicate key")) ? "The mime type you are trying to save already exists" : ex.Message;
+        message = (ex.Message.Contains("Cannot insert duplicate key")) ? "The document store type you are trying to save already exists" : ex.Message;
       }
 
       return Json(new { Success = success, Message = message });

@@ -125,7 +125,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Integration
                 success = false;
                 // A duplicate-key failure is matched by its message text. Any other failure
                 // returns the raw exception message.
-                message = (oException.Message.Contains("Cannot insert duplicate key")) ? "The securable you are trying to save already exists" : oException.Message;
+                message = (oException.Message.Contains("Cannot insert duplicate key")) ? "The data source you are trying to save already exists" : oException.Message;
             }
 
             return Json(new { Success = success, Message = message });
