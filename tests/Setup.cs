@@ -46,6 +46,20 @@ namespace Lannera.Afx.Admin.Tests
          return result.Data.GetType().GetProperty(name).GetValue(result.Data);
       }
 
+      /// <summary>Reads the model of a view action's answer.</summary>
+      internal static T Model<T>(ActionResult result)
+      {
+         return (T)((ViewResult)result).Model;
+      }
+
+      /// <summary>Saves two records of one new name, and reads the second answer's message.</summary>
+      internal static object DuplicateMessage(Func<string, JsonResult> save)
+      {
+         var name = NewName();
+         save(name);
+         return Member(save(name), "Message");
+      }
+
       internal static string NewName()
       {
          return "Test " + Guid.NewGuid();

@@ -28,6 +28,11 @@ namespace Lannera.Afx.Crm
          return this.List<MessageTemplate>();
       }
 
+      public IQueryable<MessageType> GetMessageTypes()
+      {
+         return this.List<MessageType>();
+      }
+
       public IQueryable<QuerySource> GetQuerySources()
       {
          return this.List<QuerySource>();
@@ -36,6 +41,11 @@ namespace Lannera.Afx.Crm
       public QuerySource GetQuerySource(long id)
       {
          return this.Get<QuerySource>(id);
+      }
+
+      public IQueryable<QueryStatus> GetQueryStatuses()
+      {
+         return this.List<QueryStatus>();
       }
 
       public IQueryable<QueryType> GetQueryTypes()

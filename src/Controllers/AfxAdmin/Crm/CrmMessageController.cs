@@ -76,7 +76,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Crm
             catch (Exception ex)
             {
                 message = ex.Message.Contains("Cannot insert duplicate key")
-                              ? "The message type you are trying to save already exists"
+                              ? "The message you are trying to save already exists"
                               : ex.Message;
                 success = false;
             }

@@ -12,9 +12,9 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Crm
 
         public ActionResult List()
         {
-            // MessageTypes is left unset here, so the view receives a null list.
             var model = new MessageTypeListModel
             {
+                MessageTypes = Database.GetMessageTypes(),
             };
             return View("~/Views/AfxAdmin/Crm/CrmMessageType/List.cshtml", model);
         }

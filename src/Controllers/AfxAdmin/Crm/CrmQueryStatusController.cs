@@ -13,8 +13,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Crm
 
       public ActionResult List()
       {
-         // The model is created empty; the view gets no list data from this action.
-         var model = new QueryStatusListModel();
+         var model = new QueryStatusListModel { QueryStatuses = Database.GetQueryStatuses() };
          return View("~/Views/AfxAdmin/Crm/CrmQueryStatus/List.cshtml", model);
       }
    }

@@ -70,7 +70,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Form
             catch (Exception ex)
             {
                 message = ex.Message.Contains("Cannot insert duplicate key")
-                              ? "The checklist template qeustion you are trying to save already exists"
+                              ? "The checklist template question you are trying to save already exists"
                               : ex.Message;
                 success = false;
             }

@@ -86,7 +86,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Form
         [HttpPost]
         public JsonResult Delete(Layout value)
         {
-            // Delete sets no cancellation flag here; it saves whatever state the client sent.
+            value.IsCancelled = true;
             return Save(value);
             
         }

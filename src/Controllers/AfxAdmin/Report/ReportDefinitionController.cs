@@ -86,7 +86,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Report
                 success = false;
                 // Duplicate keys are detected from the database message text, and the user sees
                 // the same fixed message for them.
-                message = (oException.Message.Contains("Cannot insert duplicate key")) ? "The mime type you are trying to save already exists" : oException.Message;
+                message = (oException.Message.Contains("Cannot insert duplicate key")) ? "The report definition you are trying to save already exists" : oException.Message;
             }
 
             return Json(new { Success = success, Message = message });
