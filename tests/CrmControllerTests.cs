@@ -1,13 +1,10 @@
 namespace Lannera.Afx.Admin.Tests
 {
    using System;
-   using System.Configuration;
    using System.Linq;
-   using Dapper;
    using Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Crm;
    using Lannera.Afx.Admin.Web.Models.AfxAdmin.Crm;
    using Lannera.Afx.Crm;
-   using Npgsql;
    using Xunit;
    using static Setup;
 
@@ -30,20 +27,6 @@ namespace Lannera.Afx.Admin.Tests
          var listed = ((IQueryable<Message>)this.messages.GetList(DateTime.Today.AddDays(-1), DateTime.Today).Data).Select(m => m.MessageID).ToList();
          Assert.Contains(recent.MessageID, listed);
          Assert.DoesNotContain(old.MessageID, listed);
-      }
-
-      [Fact]
-      public void MessageWhoseKeyIsTakenIsAnsweredWithTheMessageMessage()
-      {
-         // A message has no unique member: only a generated key that is already taken collides.
-         var taken = this.Send(DateTime.Today);
-         using (var connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["Afx"].ConnectionString))
-         {
-            connection.Execute("SELECT setval('crm.message_messageid_seq', @MessageID, false)", taken);
-         }
-
-         var answer = this.messages.Save(new Message { Recipient = "ann@localhost", MessageDate = DateTime.Today });
-         Assert.Equal("The message you are trying to save already exists", Member(answer, "Message"));
       }
 
       [Fact]

@@ -47,9 +47,7 @@ namespace Lannera.Afx.Admin.Tests
       public void DuplicateStoreTypeIsAnsweredWithTheStoreTypeMessage()
       {
          var controller = new DocDocumentStoreTypeController();
-         var name = NewName();
-         controller.Save(new DocumentStoreType { Description = name });
-         Assert.Equal("The document store type you are trying to save already exists", Member(controller.Save(new DocumentStoreType { Description = name }), "Message"));
+         Assert.Equal("The document store type you are trying to save already exists", DuplicateMessage(description => controller.Save(new DocumentStoreType { Description = description })));
       }
 
       private class File : HttpPostedFileBase

@@ -13,11 +13,7 @@ namespace Lannera.Afx.Admin.Tests
       public void DuplicateApplicationNameIsAnsweredWithTheApplicationMessage()
       {
          var controller = new SecurityApplicationController();
-         var name = NewName();
-         Assert.True((bool)Member(controller.Save(new Application { Name = name }), "Success"));
-         var answer = controller.Save(new Application { Name = name });
-         Assert.False((bool)Member(answer, "Success"));
-         Assert.Equal("The application you are trying to save already exists", Member(answer, "Message"));
+         Assert.Equal("The application you are trying to save already exists", DuplicateMessage(name => controller.Save(new Application { Name = name })));
       }
 
       [Fact]

@@ -1,8 +1,7 @@
 #!/usr/bin/env bash
 # Smoke check, run by .ci/run: starts the site with the README's command, signs in as the
 # administrator, follows every link of Home/Default and of the area home pages, fails on any
-# answer other than 200, and stops the site at the end. A link to a list page whose view is not
-# written yet is named and skipped, until the list pages' issues have landed.
+# answer other than 200, and stops the site at the end.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 site=http://127.0.0.1:8080
@@ -24,11 +23,7 @@ check /Home/Default
 for area in $(links); do
   check "$area"
   for link in $(links); do
-    if [ -f "src/Views/AfxAdmin${area%Home}$link.cshtml" ]; then
-      check "$link"
-    else
-      echo "--- $link (its view is not written yet)"
-    fi
+    check "$link"
   done
 done
 [ "$failed" = 0 ]
