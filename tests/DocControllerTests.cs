@@ -31,16 +31,19 @@ namespace Lannera.Afx.Admin.Tests
       }
 
       [Fact]
-      public void NewDocumentTypeTakesTheHighestKeyPlusOne()
+      public void NewDocumentTypeTakesTheHighestKeyPlusOneCancelledTypesIncluded()
       {
          var controller = new DocDocumentTypeController();
          var first = new DocumentType { Description = NewName() };
          var second = new DocumentType { Description = NewName() };
+         var third = new DocumentType { Description = NewName() };
          var highest = controller.Database.GetDocumentTypes().Max(t => (short?)t.DocumentTypeID) ?? 0;
          Assert.True((bool)Member(controller.Save(first), "Success"));
          Assert.True((bool)Member(controller.Save(second), "Success"));
-         Assert.Equal(new[] { highest + 1, highest + 2 }, new[] { first.DocumentTypeID, second.DocumentTypeID }.Select(id => (int)id));
-         Assert.Equal(second.Description, controller.Database.GetDocumentType(second.DocumentTypeID).Description);
+         Assert.True((bool)Member(controller.Delete(second), "Success"));
+         Assert.True((bool)Member(controller.Save(third), "Success"));
+         Assert.Equal(new[] { highest + 1, highest + 2, highest + 3 }, new[] { first.DocumentTypeID, second.DocumentTypeID, third.DocumentTypeID }.Select(id => (int)id));
+         Assert.Equal(third.Description, controller.Database.GetDocumentType(third.DocumentTypeID).Description);
       }
 
       [Fact]

@@ -27,6 +27,12 @@ namespace Lannera.Afx.Doc
          return this.List<DocumentType>();
       }
 
+      /// <summary>Gets every document type, cancelled ones included.</summary>
+      public IQueryable<DocumentType> GetAllDocumentTypes()
+      {
+         return this.Query<DocumentType>("SELECT * FROM doc.documenttype");
+      }
+
       public DocumentType GetDocumentType(long id)
       {
          return this.Get<DocumentType>(id);

@@ -53,14 +53,14 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
             try
             {
                 // The new key is assigned after Insert but before Save. It is the highest existing
-                // key plus one: with keys 1, 4 and 7 the new type gets 8, and with no types it
-                // gets 1.
+                // key, cancelled types included, plus one: with keys 1, 4 and 7 the new type gets 8,
+                // and with no types it gets 1.
                 if (value.DocumentTypeID == Database.NewID)
                 {
                     // manual add of documenttype id to work around id not identity
 
                     Database.Insert(value);
-                    var values = Database.GetDocumentTypes().OrderBy(d => d.DocumentTypeID);
+                    var values = Database.GetAllDocumentTypes().OrderBy(d => d.DocumentTypeID);
                     int max = 0;
                     // The ordered loop ends holding the last, and so highest, key.
                     foreach (var item in values)
