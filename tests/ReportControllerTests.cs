@@ -39,7 +39,7 @@ namespace Lannera.Afx.Admin.Tests
       }
 
       [Fact]
-      public void SavingReportSecurityReplacesItsRoles()
+      public void SavingReportSecurityReplacesItsRolesAndDeleteTakesThemAll()
       {
          var controller = SignedIn(new ReportSecurityController());
          var users = new UserDatabase();
@@ -55,6 +55,9 @@ namespace Lannera.Afx.Admin.Tests
          security.Roles.RemoveAt(0);
          controller.Save(security);
          Assert.Equal(new[] { manager.RoleID }, ((ReportSecurity)controller.Get(definition.ReportDefinitionID).Data).Roles.Select(r => r.RoleID));
+         security.Roles.Add(new ReportRole { RoleID = clerk.RoleID });
+         Assert.True((bool)Member(controller.Delete(security), "Success"));
+         Assert.Empty(((ReportSecurity)controller.Get(definition.ReportDefinitionID).Data).Roles);
       }
    }
 }

@@ -94,7 +94,9 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Report
     [HttpPost] // Only allow HTTP POST.
     public JsonResult Delete(ReportSecurity value)
     {
-      // Delete shares the save path, so it returns the same success flag and message shape.
+      // Delete shares the save path with no roles, so it takes away every role of the report
+      // definition and returns the same success flag and message shape.
+      value.Roles = null;
       return Save(value);
     }
   }
