@@ -6,6 +6,7 @@ namespace Lannera.Afx.Admin.Tests
    using Lannera.Afx.Admin.Web.Models.AfxAdmin.Integration;
    using Lannera.Afx.Doc;
    using Lannera.Afx.Integration;
+   using Npgsql;
    using Xunit;
    using static Setup;
 
@@ -16,9 +17,7 @@ namespace Lannera.Afx.Admin.Tests
       [Fact]
       public void DataSourceOnASavedConnectionPreviewsItsRowsWithTheQueryStringsParameters()
       {
-         var connection = new Connection { ConnectionTypeID = 1, ConnectionString = Database + "ApplicationName=" + NewName(), AuthTypeID = 2, AuthUser = "afx", AuthPassword = "afx" };
-         Assert.True((bool)Member(SignedIn(new IntegrationConnectionController()).Save(connection), "Success"));
-         var dataSource = new DataSource { DataSourceName = NewName(), ConnectionID = connection.ConnectionID, CommandTypeID = 1, RequestQuery = "SELECT @a::int + @b::int AS sum" };
+         var dataSource = new DataSource { DataSourceName = NewName(), ConnectionID = SavedConnectionID(), CommandTypeID = 1, RequestQuery = "SELECT @a::int + @b::int AS sum" };
          var controller = SignedIn(new IntegrationDataSourceController());
          Assert.True((bool)Member(controller.Save(dataSource), "Success"));
          Assert.Equal("The data source you are trying to save already exists", Member(controller.Save(new DataSource { DataSourceName = dataSource.DataSourceName, RequestQuery = "SELECT 1" }), "Message"));
@@ -29,6 +28,23 @@ namespace Lannera.Afx.Admin.Tests
          var error = (DataSourceXmlViewerModel)((ViewResult)controller.GetXml("no such data source", "a:1")).Model;
          Assert.True(error.IsError);
          Assert.Contains("There is no data source named no such data source", error.ErrorMessage);
+      }
+
+      [Fact]
+      public void StoredProcedureDataSourceTakesEachPairOfTheQueryStringAsAnArgument()
+      {
+         using (var c = new NpgsqlConnection(Database + "Username=afx;Password=afx"))
+         {
+            c.Open();
+            new NpgsqlCommand("CREATE OR REPLACE FUNCTION afx_add(a int, b int) RETURNS TABLE(total int) AS 'SELECT a + b' LANGUAGE sql", c).ExecuteNonQuery();
+         }
+
+         var dataSource = new DataSource { DataSourceName = NewName(), ConnectionID = SavedConnectionID(), CommandTypeID = 4, RequestQuery = "afx_add" };
+         var controller = SignedIn(new IntegrationDataSourceController());
+         Assert.True((bool)Member(controller.Save(dataSource), "Success"));
+         var preview = (DataSourceXmlViewerModel)((ViewResult)controller.GetXml(dataSource.DataSourceName, "a:40,b:2")).Model;
+         Assert.Equal(string.Empty, preview.ErrorMessage);
+         Assert.Contains("<total>42</total>", preview.Xml);
       }
 
       [Theory]
@@ -50,6 +66,13 @@ namespace Lannera.Afx.Admin.Tests
          Assert.True((bool)Member(new IntegrationConnectionController().TestConnection(connection), "Success"));
          connection.AuthTypeID = 1;
          Assert.False((bool)Member(new IntegrationConnectionController().TestConnection(connection), "Success"));
+      }
+
+      private static short SavedConnectionID()
+      {
+         var connection = new Connection { ConnectionTypeID = 1, ConnectionString = Database + "ApplicationName=" + NewName(), AuthTypeID = 2, AuthUser = "afx", AuthPassword = "afx" };
+         Assert.True((bool)Member(SignedIn(new IntegrationConnectionController()).Save(connection), "Success"));
+         return connection.ConnectionID;
       }
    }
 }

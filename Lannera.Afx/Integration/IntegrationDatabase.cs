@@ -48,7 +48,8 @@ namespace Lannera.Afx.Integration
 
       /// <summary>
       /// Runs the named data source's query on its connection, each @name parameter filled from
-      /// the query string's pairs (a=1&amp;b=2), and returns the rows as XML.
+      /// the query string's pairs (a=1&amp;b=2), or, for a stored procedure, each pair passed as
+      /// one argument in the order given, and returns the rows as XML.
       /// </summary>
       public string GetData(string dataSourceName, string queryString)
       {
@@ -63,7 +64,8 @@ namespace Lannera.Afx.Integration
          using (var c = new NpgsqlConnection(ComponentModel.Connection.Build(connection.ConnectionString, connection.AuthTypeID, connection.AuthUser, connection.AuthPassword)))
          using (var command = new NpgsqlCommand(dataSource.RequestQuery, c) { CommandType = (System.Data.CommandType)dataSource.CommandTypeID })
          {
-            foreach (var name in Regex.Matches(dataSource.RequestQuery, @"(?<!@)@(\w+)").Cast<Match>().Select(m => m.Groups[1].Value).Distinct())
+            var names = command.CommandType == System.Data.CommandType.StoredProcedure ? pairs.AllKeys : Regex.Matches(dataSource.RequestQuery, @"(?<!@)@(\w+)").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToArray();
+            foreach (var name in names)
             {
                command.Parameters.Add(new NpgsqlParameter(name, NpgsqlDbType.Unknown) { Value = (object)pairs[name] ?? DBNull.Value });
             }
