@@ -2,6 +2,7 @@ namespace Lannera.Afx.Admin.Tests
 {
    using System.Collections.Generic;
    using System.Linq;
+   using System.Web.Mvc;
    using Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Security;
    using Lannera.Afx.Security;
    using Xunit;
@@ -28,9 +29,11 @@ namespace Lannera.Afx.Admin.Tests
       }
 
       [Fact]
-      public void SavingARoleReplacesItsSecurables()
+      public void SavingARoleTakesPostOnlyAndReplacesItsSecurables()
       {
          var controller = SignedIn(new SecurityRoleController());
+         // A plain GET, as a forged link sends, finds no Save action.
+         Assert.Null(new ReflectedControllerDescriptor(typeof(SecurityRoleController)).FindAction(controller.ControllerContext, "Save"));
          var read = new Securable { Name = NewName() };
          var write = new Securable { Name = NewName() };
          controller.Database.Insert(read);

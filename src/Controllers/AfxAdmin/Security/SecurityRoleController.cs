@@ -71,6 +71,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Security
       /// </summary>
       /// <param name="value">The Role to save.</param>
       /// <returns>The Save view result.</returns>
+      [HttpPost]
       public JsonResult Save(Role value)
       {
          var result = true;
