@@ -39,7 +39,7 @@ namespace Lannera.Afx.Admin.Tests
       }
 
       [Fact]
-      public void SavingReportSecurityReplacesItsRolesAndDeleteTakesThemAll()
+      public void SecurityLoadedByItsKeyCarriesItsDefinitionsRolesWhichSaveReplacesAndDeleteTakesAll()
       {
          var controller = SignedIn(new ReportSecurityController());
          var users = new UserDatabase();
@@ -51,13 +51,16 @@ namespace Lannera.Afx.Admin.Tests
          controller.Database.Insert(definition);
          controller.Database.Save();
          var security = new ReportSecurity { ReportDefinitionID = definition.ReportDefinitionID, Roles = new List<ReportRole> { new ReportRole { RoleID = clerk.RoleID }, new ReportRole { RoleID = manager.RoleID } } };
+         IEnumerable<ReportSecurity> Securities() => ((IQueryable<ReportSecurity>)controller.GetList().Data).Where(s => s.ReportDefinitionID == definition.ReportDefinitionID);
          Assert.True((bool)Member(controller.Save(security), "Success"));
+         var key = Securities().First(s => s.ReportSecurityID != s.ReportDefinitionID).ReportSecurityID;
+         Assert.Equal(new[] { clerk.RoleID, manager.RoleID }, ((ReportSecurity)controller.Get(key).Data).Roles.Select(r => r.RoleID).OrderBy(r => r));
          security.Roles.RemoveAt(0);
          controller.Save(security);
-         Assert.Equal(new[] { manager.RoleID }, ((ReportSecurity)controller.Get(definition.ReportDefinitionID).Data).Roles.Select(r => r.RoleID));
+         Assert.Equal(new[] { manager.RoleID }, Securities().Select(s => s.RoleID));
          security.Roles.Add(new ReportRole { RoleID = clerk.RoleID });
          Assert.True((bool)Member(controller.Delete(security), "Success"));
-         Assert.Empty(((ReportSecurity)controller.Get(definition.ReportDefinitionID).Data).Roles);
+         Assert.Empty(Securities());
       }
    }
 }

@@ -47,11 +47,10 @@ namespace Lannera.Afx.Report
          return this.List<ReportSecurity>();
       }
 
-      /// <summary>Gets the security of a report definition (a new one when it has none).</summary>
-      public ReportSecurity GetSecurity(long reportDefinitionID)
+      /// <summary>Gets a report security by its key.</summary>
+      public ReportSecurity GetSecurity(long id)
       {
-         return this.List<ReportSecurity>("reportdefinitionid = @reportDefinitionID", new { reportDefinitionID }).FirstOrDefault()
-            ?? new ReportSecurity { ReportDefinitionID = (int)reportDefinitionID };
+         return this.Get<ReportSecurity>(id);
       }
 
       /// <summary>Gets the roles that may see a report definition.</summary>

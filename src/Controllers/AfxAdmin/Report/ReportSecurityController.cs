@@ -61,8 +61,8 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Report
           ReportDefinitionID = (int)(short)Database.NewID, RoleID = (short)Database.NewID
       } : Database.GetSecurity(id);
 
-      // Roles are attached for the requested id in both branches, including a new record.
-      record.Roles = Database.GetRoleByDefinition(id);
+      // Roles are attached for the record's report definition in both branches, including a new record.
+      record.Roles = Database.GetRoleByDefinition(record.ReportDefinitionID);
 
       return Json(record);
     }
