@@ -13,6 +13,9 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
     /// </summary>
     public class DocDocumentTypeController : Lannera.Afx.Mvc.Controller<DocDatabase>
     {
+        // Saves take this lock one at a time, so two new types cannot work out the same key.
+        private static readonly object KeyLock = new object();
+
         public DocDocumentTypeController() : base(new DocDatabase()) { }
 
         public ActionResult List()
@@ -50,6 +53,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
         {
             bool success = true;
             string message = null;
+            lock (KeyLock)
             try
             {
                 // The new key is assigned after Insert but before Save. It is the highest existing
