@@ -21,7 +21,7 @@ namespace Lannera.Afx.Admin.Web.FrameworkExtensions
          // failing conversion. For example "NaN" becomes 0m.
          if (v != null && (string.IsNullOrEmpty(v.AttemptedValue) || v.AttemptedValue.Equals("N.aN") || v.AttemptedValue.Equals("NaN") || v.AttemptedValue.Equals("Infini.ty") || v.AttemptedValue.Equals("Infinity")))
          {
-            return (decimal)0;
+            return 0m;
          }
 
          // With no value posted, default binding applies; otherwise Convert.ToDecimal parses with

@@ -51,7 +51,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Crm
         {
             var message = id != this.Database.NewID
                                 ? this.Database.GetMessage(id)
-                                : new Lannera.Afx.Crm.Message() { MessageID = Convert.ToByte(this.Database.NewID) };
+                                : new Lannera.Afx.Crm.Message() { MessageID = this.Database.NewID };
 
             return this.Json(message, JsonSerializerOptions.ExcludeAllReferenceEntities);
         }

@@ -64,7 +64,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
         [HttpPost]
         public JsonResult Get(long id)
         {
-            var entity = id != Database.NewID ? Database.GetDocument(id) : new Document { DocumentID = (long)Database.NewID};
+            var entity = id != Database.NewID ? Database.GetDocument(id) : new Document { DocumentID = Database.NewID};
             return Json(entity);
             
         }
@@ -140,7 +140,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
                 {
                     // A new store starts at version 1. This code does not increase Version on
                     // later uploads.
-                    documentStore = new DocumentStore() { DocumentStoreID = (long)Database.NewID, Document = document, DocumentID = document.DocumentID, Version = 1 };
+                    documentStore = new DocumentStore() { DocumentStoreID = Database.NewID, Document = document, DocumentID = document.DocumentID, Version = 1 };
 
                 }
 

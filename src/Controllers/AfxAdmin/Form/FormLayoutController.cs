@@ -45,7 +45,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Form
         {
             // For a new layout only the ID and Title are set, so the other fields may be null
             // until encoded below.
-            var entity = id != Database.NewID ? Database.GetLayout(id) : new Layout { LayoutID = (long)Database.NewID, Title = string.Empty  };
+            var entity = id != Database.NewID ? Database.GetLayout(id) : new Layout { LayoutID = Database.NewID, Title = string.Empty  };
             
             // The markup and the three script fields are HTML-encoded before they are returned as
             // JSON.

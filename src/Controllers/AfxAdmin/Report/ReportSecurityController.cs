@@ -54,11 +54,10 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Report
     [HttpPost]
     public JsonResult Get(long id)
     {
-      // For NewID the client gets an empty security whose definition and role IDs both hold NewID
-      // narrowed to short.
+      // For NewID the client gets an empty security whose definition and role IDs both hold NewID.
       var record = id == Database.NewID ? new ReportSecurity()
       {
-          ReportDefinitionID = (int)(short)Database.NewID, RoleID = (short)Database.NewID
+          ReportDefinitionID = (int)Database.NewID, RoleID = (short)Database.NewID
       } : Database.GetSecurity(id);
 
       // Roles are attached for the record's report definition in both branches, including a new record.

@@ -55,7 +55,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.System
         {
             var entity = id != this.Database.NewID
                              ? this.Database.GetEntity(id)
-                             : new Entity { EntityID = (int)(short)this.Database.NewID, EntityName = string.Empty, EntityTableName = string.Empty, EntityKey = string.Empty, EntityViewName = string.Empty};
+                             : new Entity { EntityID = (int)this.Database.NewID, EntityName = string.Empty, EntityTableName = string.Empty, EntityKey = string.Empty, EntityViewName = string.Empty};
 
             return this.Json(entity);
         }
