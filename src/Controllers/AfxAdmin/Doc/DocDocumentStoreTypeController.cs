@@ -1,4 +1,3 @@
-using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Web.Mvc;
 using Lannera.Afx.Admin.Web.Models.AfxAdmin.Doc;
@@ -23,14 +22,13 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
     {
     }
 
-    [SuppressMessage("StyleCop.CSharp.NamingRules", "SA1305:FieldNamesMustNotUseHungarianNotation", Justification = "Reviewed. Suppression is OK here.")]
     public ActionResult List() // this function MUST return a View
     {
-      var mtlm = new DocumentStoreTypeListModel();
+      var model = new DocumentStoreTypeListModel();
       // All document store types are loaded up front for the list view.
-      mtlm.DocumentStoreTypes = Database.GetDocumentStoreTypes();
+      model.DocumentStoreTypes = Database.GetDocumentStoreTypes();
 
-      return View("~/Views/AfxAdmin/Doc/DocDocumentStoreType/List.cshtml", mtlm);
+      return View("~/Views/AfxAdmin/Doc/DocDocumentStoreType/List.cshtml", model);
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Web.Mvc;
 using Lannera.Afx.Admin.Web.Models.AfxAdmin.Report;
@@ -24,17 +23,16 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Report
     {
     }
 
-    [SuppressMessage("StyleCop.CSharp.NamingRules", "SA1305:FieldNamesMustNotUseHungarianNotation", Justification = "Reviewed. Suppression is OK here.")]
     public ActionResult List() // this function MUST return a View
     {
-      var rmlm = new SecurityListModel();
-      rmlm.Securities = Database.GetSecurities();
+      var model = new SecurityListModel();
+      model.Securities = Database.GetSecurities();
       // The list page needs the roles and report definitions as well as the existing securities,
       // so all three are loaded together.
-      rmlm.Roles = Database.GetReportRoles();
-      rmlm.ReportDefinitions = Database.GetReportDefinitions();
+      model.Roles = Database.GetReportRoles();
+      model.ReportDefinitions = Database.GetReportDefinitions();
 
-      return View("~/Views/AfxAdmin/Report/ReportSecurity/List.cshtml", rmlm);
+      return View("~/Views/AfxAdmin/Report/ReportSecurity/List.cshtml", model);
     }
 
     /// <summary>

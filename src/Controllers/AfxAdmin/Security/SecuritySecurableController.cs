@@ -1,4 +1,3 @@
-using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Web.Mvc;
 using Lannera.Afx.Admin.Web.Models.AfxAdmin.Security;
@@ -24,13 +23,12 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Security
     {
     }
 
-    [SuppressMessage("StyleCop.CSharp.NamingRules", "SA1305:FieldNamesMustNotUseHungarianNotation", Justification = "Reviewed. Suppression is OK here.")]
     public ActionResult List() // this function MUST return a View
     {
-      var scm = new SecurableListModel();
-      scm.Securables = Database.GetSecurables();
+      var model = new SecurableListModel();
+      model.Securables = Database.GetSecurables();
 
-      return View("~/Views/AfxAdmin/Security/SecuritySecurable/List.cshtml", scm);
+      return View("~/Views/AfxAdmin/Security/SecuritySecurable/List.cshtml", model);
     }
 
     /// <summary>

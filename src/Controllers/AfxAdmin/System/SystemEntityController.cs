@@ -23,12 +23,12 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.System
         /// </returns>
         public ActionResult List()
         {
-            var entity = new EntityListModel
+            var entities = new EntityListModel
                 {
                     Entities = this.Database.GetEntities()
                 };
 
-            return this.View("~/Views/AfxAdmin/System/SystemEntity/List.cshtml", entity);
+            return this.View("~/Views/AfxAdmin/System/SystemEntity/List.cshtml", entities);
         }
 
 
@@ -36,9 +36,9 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.System
         public JsonResult GetList()
         {
             var db = new FormDatabase();
-            var links = this.Database.GetEntities();
+            var entities = this.Database.GetEntities();
 
-            return this.Json(links);
+            return this.Json(entities);
         }
 
         /// <summary>
