@@ -49,7 +49,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
             {
                 // A failed save is thrown as an exception instead of being shown on the page.
                 throw new Exception(errorMessage);
-            };
+            }
 
 
             return TemplateList();

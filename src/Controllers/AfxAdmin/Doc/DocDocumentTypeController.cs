@@ -88,8 +88,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
                     ? "The description you are trying to save already exists"
                     : ex.Message;
             }
-            var x = Json(new { Success = success, Message = message });
-            return x;
+            return Json(new { Success = success, Message = message });
         }
 
         [HttpPost]

@@ -43,8 +43,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Form
       {
          // Delegates to the question controller, so the question list page can also be reached
          // from the template screen; that controller's own database and view path are used.
-         var c = new FormChecklistTemplateQuestionController();
-         return c.List(templateId);
+         return new FormChecklistTemplateQuestionController().List(templateId);
       }
       
       /// <summary>

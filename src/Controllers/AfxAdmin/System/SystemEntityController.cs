@@ -5,7 +5,6 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.System
     using global::System.Web.Mvc;
 
     using Lannera.Afx.Admin.Web.Models.AfxAdmin.System;
-    using Lannera.Afx.Form;
     using Lannera.Afx.Mvc;
     using Lannera.Afx.Sys;
 
@@ -35,7 +34,6 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.System
         [HttpPost]
         public JsonResult GetList()
         {
-            var db = new FormDatabase();
             var entities = this.Database.GetEntities();
 
             return this.Json(entities);
