@@ -97,9 +97,9 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Doc
         public JsonResult TestConnection(DocumentStoreLocation value)
         {
             string message = "";
-            // A store type of 2 is tested as connection type 1, and every other store type as
-            // connection type 5.
-            short connectionTypeID = (value.DocumentStoreTypeID == 2) ? (short)1 : (short)5;
+            // A store type of 2 is tested as a database connection, and every other store type as
+            // a folder.
+            short connectionTypeID = (value.DocumentStoreTypeID == 2) ? Afx.ComponentModel.Connection.DatabaseType : Afx.ComponentModel.Connection.FolderType;
             bool success = Afx.ComponentModel.Connection.TryConnect(connectionTypeID, value.ConnectionString, value.AuthTypeID, value.AuthDomain, value.AuthUser, value.AuthPassword, out message);
             return Json(new { Success = success, Message = message }, Lannera.Afx.Mvc.JsonSerializerOptions.None);
         }
