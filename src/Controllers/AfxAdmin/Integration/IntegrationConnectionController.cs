@@ -13,23 +13,23 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Integration
     /// the list page and can test a connection.
     /// </summary>
     public class IntegrationConnectionController : Lannera.Afx.Mvc.Controller<IntegrationDatabase>
-        {
+    {
         public IntegrationConnectionController() : base(new IntegrationDatabase()) { }
 
         public ActionResult List()
-            {
+        {
             var model = new ConnectionListModel
             {
                 Connections = Database.GetConnections(),
                 ConnectionTypes = Database.GetConnectionTypes(),
                 AuthTypes = Database.GetAuthTypes(),
-                };
+            };
             return View("~/Views/AfxAdmin/Integration/IntegrationConnection/List.cshtml", model);
-            }
+        }
 
         [HttpPost]
         public JsonResult GetList()
-    {
+        {
             IQueryable<Connection> values = Database.GetConnections();
             return Json(values);
         }
@@ -58,20 +58,20 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Integration
             bool success = true;
             string message = null;
             try
-    {
+            {
                 // The updated stamps are set on every save, and so also on a soft delete.
                 value.UpdatedDate = DateTime.Now;
                 value.UpdatedByID = Profile.UserID;
                 // Only new records get their created stamps; on update the posted values are
                 // written as they stand.
                 if (value.ConnectionID == Database.NewID)
-        {
+                {
                     value.CreatedDate = DateTime.Now;
                     value.CreatedByID = Profile.UserID;
                     Database.Insert(value);
-        }
+                }
                 else
-    {
+                {
                     Database.Update(value);
                 }
                 Database.Save();

@@ -34,7 +34,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Security
 
         [HttpPost]
         public JsonResult Get(long id)
-            {
+        {
             // A request for Database.NewID yields a blank application whose key is NewID, which
             // Save treats as a new record.
             Application value = (id == Database.NewID)
@@ -46,7 +46,7 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Security
                 }
                 : Database.GetApplication(id);
             return Json(value);
-            }
+        }
 
         [HttpPost]
         public JsonResult Save(Application value)
@@ -54,20 +54,20 @@ namespace Lannera.Afx.Admin.Web.Controllers.AfxAdmin.Security
             bool success = true;
             string message = null;
             try
-                {
+            {
                 // The key decides the path: NewID means insert, and any other value means update.
                 if (value.ApplicationID == Database.NewID)
-                    {
+                {
                     Database.Insert(value);
-                        }
+                }
                 else
                 {
                     Database.Update(value);
                 }
                 Database.Save();
-                }
+            }
             catch (Exception ex)
-                {
+            {
                 success = false;
                 // Duplicate keys are detected by matching the exception text; other errors return
                 // their raw message.
